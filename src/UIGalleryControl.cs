@@ -754,15 +754,6 @@ public class UIGalleryControl : MonoBehaviour
         }
 
         StartCoroutine(LoadCheck());
-
-        // If bones were showing, clearing the flag makes the next call add DrawBones to the new
-        // model instead of trying to remove it.
-        if (bDrawBones)
-        {
-            bDrawBones = false;
-            PoseModeDrawBones();
-            print("test");
-        }
     }
 
     public void SelectVariantButton(int Variant)
@@ -793,6 +784,15 @@ public class UIGalleryControl : MonoBehaviour
         ChangeModelScale();
 
         print(GoCurrentModel.name);
+
+        // If bones were showing, clearing the flag makes the next call add DrawBones to the new
+        // model instead of trying to remove it.
+        if (bDrawBones)
+        {
+            bDrawBones = false;
+            PoseModeDrawBones();
+            print("test");
+        }
     }
 
     public void CheckGender()
