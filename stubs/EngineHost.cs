@@ -63,7 +63,7 @@ namespace UnityEngine
         {
             time += Time.deltaTime;
             List<MonoBehaviour> live = Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour m in live.Where(Runs).ToList())
+            foreach (MonoBehaviour m in live)
             {
                 if (!m.started && Runs(m))
                 {

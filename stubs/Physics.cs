@@ -15,9 +15,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity = true, isKinematic;
-        internal bool sleeping;
-
-        public void Sleep() => sleeping = true;
+        /// <summary>There is no simulation, so there is nothing to put to sleep.</summary>
+        public void Sleep() { }
     }
 
     public static class Physics
