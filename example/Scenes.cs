@@ -93,7 +93,6 @@ public static class Scenes
         gallery.GoMaleFerals = new[] { Model("Raptor_Male_Small", "ModelSmall", "Male"), Model("Wolf_Male_Medium", "ModelMedium", "Male"), Model("Dragon_Male_Huge", "ModelHuge", "Male"), plain };
         gallery.GoFemaleFerals = new[] { Model("Raptor_Female_Small", "ModelSmall", "Female"), Model("Wolf_Female_Medium", "ModelMedium", "Female"), Model("Dragon_Female_Huge", "ModelHuge", "Female"), plain };
         gallery.GoRaptorVariants = new[] { Model("Feathered_Female_Small", "ModelSmall", "Female"), Model("Feathered_Male_Small", "ModelSmall", "Male"), Model("Striped_Female_Small", "ModelSmall", "Female"), Model("Striped_Male_Small", "ModelSmall", "Male") };
-        gallery.GoBodySlots = new GameObject[4];
 
         GameObject ui = gallery.GoUI = Obj("GalleryUI", null, ui: true);
         ui.AddComponent<Canvas>();

@@ -34,8 +34,7 @@ public class BoneInfo : MonoBehaviour {
     }
 
     public void SetBoneInfoPosition(Vector3 InfoPosition) {
-        RectTransformUtility.WorldToScreenPoint(null, InfoPosition);
-        RTLable.anchoredPosition = new Vector3 (InfoPosition.x, InfoPosition.y, InfoPosition.z);
+        RTLable.anchoredPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, InfoPosition);
     }
     /// <summary>
     /// Destroys the whole panel; a bone that still holds it then sees it as null in its Update

@@ -62,12 +62,12 @@ public class PickupItem : MonoBehaviour {
             
             if (Hit.transform != null) {
                 // Hit still holds the object grabbed on press; its collider comes back before the
-                // release ray so that ray can hit it.
+                // drop.
                 Hit.transform.GetComponent<Collider>().enabled = true;
             }
             RayPickup = new Ray(SourceCam.transform.position, SourceCam.transform.forward);
-            // The drop takes effect only if the release ray hits an object with one of these tags.
-            if (Physics.Raycast(RayPickup, out Hit, RaycastRange)) {
+            // The drop takes effect only if that object has one of these tags.
+            if (Hit.transform != null) {
 
                 if (Hit.transform.tag == "PickupItem") {
                     bIsDragging = false;

@@ -179,6 +179,8 @@ public class UIGalleryControl : MonoBehaviour
         TogglePivotInfo();
         ToggleEditPivot();
 
+        GoBodySlots = new GameObject[10];
+
         // Spawns model 0. The name split, slot scan and gender check below all read the model
         // chosen here.
         SelectModelButton(0);
@@ -194,10 +196,6 @@ public class UIGalleryControl : MonoBehaviour
         // index throws.
         Debug.Log(SSeperatorName[2]);
         GoRightSideBar.SetActive(false);
-
-        // Runs after CheckSlots has filled the slot array, so the slots found for the first model
-        // are not kept in this new array of ten.
-        GoBodySlots = new GameObject[10];
     }
 
     public void TurnLeft()

@@ -77,6 +77,9 @@ public class PoseTests
         Play.Gallery();
         Play.Lines("Space", "mouse Spine", "down 0", "Alpha3", "click PoseInfo");
         Assert.False(Play.Obj("BoneInfoInline").activeSelf);
+        Vector3 head = Play.Obj("Head").transform.position;
+        Play.Get<BoneInfo>("BoneInfoInline").SetBoneInfoPosition(head);
+        Assert.Equal((Vector2)Camera.main.WorldToScreenPoint(head), Play.Get<RectTransform>("BoneLabel").anchoredPosition);
         Play.Lines("click PoseInfo", "click CloseBoneInfo");
         Assert.Null(Play.Obj("BoneInfoInline"));
         Assert.True(Play.Get<BoneBehaviour>("Spine").GoActiveBoneInfo == null);
