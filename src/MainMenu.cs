@@ -92,13 +92,13 @@ public class MainMenu : MonoBehaviour {
     public void SelectBTC() {
         TBTCWallet.text= "BTC_WALLET_ADDRESS_PLACEHOLDER";
         TCryptoText.text = "BTC Wallet adresse copied to your clipboard. :3";
-        GUIUtility.systemCopyBuffer = "BTC_WALLET_ADDRESS_PLACEHOLDER"; ;
+        GUIUtility.systemCopyBuffer = "BTC_WALLET_ADDRESS_PLACEHOLDER";
     }
 
     public void SelectDOGE() {
         TDOGEWallet.text = "DOGE_WALLET_ADDRESS_PLACEHOLDER";
         TCryptoText.text = "DOGE Wallet adresse copied to your clipboard. :3";
-        GUIUtility.systemCopyBuffer = "DOGE_WALLET_ADDRESS_PLACEHOLDER"; ;
+        GUIUtility.systemCopyBuffer = "DOGE_WALLET_ADDRESS_PLACEHOLDER";
     }
 
     /// <summary>
