@@ -76,19 +76,19 @@ public class BoneBehaviour : MonoBehaviour {
         RaycastHit Hit;
         // The ray reaches 100 units; a miss or a hit on another object both count as not hovered.
         if (!Physics.Raycast(BoneRay, out Hit, 100f) || Physics.Raycast(BoneRay, out Hit, 100f) && Hit.transform.gameObject != this.gameObject){
-            GetComponent<MeshRenderer>().sharedMaterials = (GoNormalBoneGizmo.gameObject.GetComponent<MeshRenderer>().sharedMaterials);
+            GetComponent<MeshRenderer>().sharedMaterials = GoNormalBoneGizmo.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
             GetComponent<MeshFilter>().sharedMesh = GoNormalBoneGizmo.gameObject.GetComponent<MeshFilter>().sharedMesh;
         }
     }
 
     public void isHovered(){
-        GetComponent<MeshRenderer>().sharedMaterials = (GoHoveredBoneGizmo.gameObject.GetComponent<MeshRenderer>().sharedMaterials);
+        GetComponent<MeshRenderer>().sharedMaterials = GoHoveredBoneGizmo.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
         GetComponent<MeshFilter>().sharedMesh = GoHoveredBoneGizmo.gameObject.GetComponent<MeshFilter>().sharedMesh;
         StartCoroutine(SetNormal());
     }
 
     public void isSelected(){
-        GetComponent<MeshRenderer>().sharedMaterials = (GoSelectedBoneGizmo.gameObject.GetComponent<MeshRenderer>().sharedMaterials);
+        GetComponent<MeshRenderer>().sharedMaterials = GoSelectedBoneGizmo.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
         GetComponent<MeshFilter>().sharedMesh = GoSelectedBoneGizmo.gameObject.GetComponent<MeshFilter>().sharedMesh;
         GoActiveBoneInfo = GoBoneInfo;
         GoActiveBoneInfo.GetComponent<BoneInfo>().TBoneHeaderText.text = this.gameObject.name;

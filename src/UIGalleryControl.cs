@@ -207,7 +207,7 @@ public class UIGalleryControl : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            UnityEngine.SceneManagement.SceneManager.LoadScene("VRF_Menu");
+            SceneManager.LoadScene("VRF_Menu");
         }
 
         if (Input.GetKey(KeyCode.KeypadPlus))
@@ -634,7 +634,7 @@ public class UIGalleryControl : MonoBehaviour
         // The model is driven from the sliders, and the text fields are rewritten from the
         // resulting transform, so angles show as Unity normalizes them (for example, -10 is shown
         // as 350.000).
-        GoCurrentModel.transform.eulerAngles = (new Vector3(IFEditRotX.GetComponentInChildren<Slider>().value, IFEditRotY.GetComponentInChildren<Slider>().value, IFEditRotZ.GetComponentInChildren<Slider>().value));
+        GoCurrentModel.transform.eulerAngles = new Vector3(IFEditRotX.GetComponentInChildren<Slider>().value, IFEditRotY.GetComponentInChildren<Slider>().value, IFEditRotZ.GetComponentInChildren<Slider>().value);
 
         IFEditPosX.text = GoCurrentModel.transform.localPosition.x.ToString("F3");
         IFEditPosY.text = GoCurrentModel.transform.localPosition.y.ToString("F3");
